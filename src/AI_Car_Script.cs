@@ -38,12 +38,15 @@ public class AI_Car_Script : MonoBehaviour
 		Reset ();
 		rigid = GetComponent<Rigidbody> ();
 		deco1 = GetComponentInParent<DecorScript> ();
+		deco1.AddCar (GetComponent<AudioSource> ());
 	}
 	
 	// Update is called once per frame
 	void FixedUpdate () 
 	{
 		temp2 += Time.deltaTime;
+		cantSwapLeft = !car [carNumber].GetComponentInChildren<LeftSensor> ().liber;
+		cantSwapRight = !car [carNumber].GetComponentInChildren<RightSensor> ().liber;
 
 		// Indicators go off every 3 s, whenever they were switched on.
 		if (temp2 >= 3) 

@@ -93,8 +93,8 @@ public class DecorScript : MonoBehaviour
 
     public void ChangeVolumeAI()
     {
-        // This reads "Sunet", not "Sound", and applies it unscaled, so it can differ from SetSFX.
-        float sound = PlayerPrefs.GetFloat("Sunet");
+        // Applies "Sound" unscaled, so it can differ from SetSFX.
+        float sound = PlayerPrefs.GetFloat("Sound");
         foreach (AudioSource aud in AICars)
         {
             aud.volume = sound;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
 using System.Collections;
-using KGFUtils.Settings;
 using UnityEngine.UI;
 
 /// <summary>
