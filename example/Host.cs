@@ -65,6 +65,12 @@ public static class Host
     /// <summary>Carries out one typed move; false on quit.</summary>
     public static bool Run(string line)
     {
+        try { return Move(line); }
+        catch (Exception e) { Engine.LogException(e, "'" + line.Trim() + "'"); Settle(1); return true; }
+    }
+
+    static bool Move(string line)
+    {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return true;
         string name = w.Length > 1 ? w[1] : "";
