@@ -102,11 +102,11 @@ public static class Unibiller
         PlayerPrefs.SetString("unibill.balance." + currency, value.ToString(CultureInfo.InvariantCulture));
     }
 
-    /// <summary>Host: forget the bound handlers, items and test counts, as a new app start does.</summary>
+    /// <summary>Host: forget the bound handlers and items, as a new app start does.</summary>
     public static void Reset()
     {
         onBillerReady = null; onTransactionsRestored = null; onPurchaseCancelled = null; onPurchaseFailed = null;
         onPurchaseCompleteEvent = null; onPurchaseDeferred = null; onDownloadProgressedEvent = null;
-        items = null; counts.Clear();
+        items = null;
     }
 }
