@@ -279,7 +279,7 @@ public static class Scenes
         Shown("Asphalt", piece);
         var spawner = At("Spawner", piece, 0, 10.9f, 100);
         spawner.tag = "Spawner";
-        Box(spawner, 40, 30, 4, true);
+        Box(spawner, 40, 30, 20, true);
         return piece;
     }
 

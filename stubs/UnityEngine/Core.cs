@@ -141,7 +141,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
