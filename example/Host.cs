@@ -35,9 +35,9 @@ public static class Host
     }
 
     /// <summary>Runs n frames, then, while a scene was just loaded, lets it come up.</summary>
-    public static void Settle(int n)
+    public static void Settle(int n, Action input = null)
     {
-        bool loaded = false;
+        bool loaded = input != null && Engine.Frame(input);
         for (int i = 0; i < n; i++) loaded |= Engine.Frame();
         for (int k = 0; loaded && k < 10; k++)
         {
@@ -74,25 +74,27 @@ public static class Host
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return true;
         string name = w.Length > 1 ? w[1] : "";
+        Action input = null;
         switch (w[0])
         {
             case "click":
                 Button b = Tappable(name);
                 if (b == null) return true;
                 Arg = w.Length > 2 ? w[2] : null;
-                b.onClick.Invoke();
+                input = b.onClick.Invoke;
                 break;
             case "down":
             case "up":
                 Button h = Tappable(name);
                 if (h == null) return true;
                 if (!holds.ContainsKey(h)) { Console.WriteLine("'" + name + "' can't be held"); return true; }
-                (w[0] == "down" ? holds[h].down : holds[h].up)();
+                input = w[0] == "down" ? holds[h].down : holds[h].up;
                 break;
             case "slide":
                 Slider s = Find<Slider>(name);
                 if (s == null || !s.enabled || !s.interactable) { Console.WriteLine("no slider '" + name + "' to move"); return true; }
-                s.value = float.Parse(w[2], CultureInfo.InvariantCulture);
+                float value = float.Parse(w[2], CultureInfo.InvariantCulture);
+                input = () => s.value = value;
                 break;
             case "tilt":
                 Input.acceleration = new Vector3(float.Parse(name, CultureInfo.InvariantCulture), 0, 0);
@@ -115,7 +117,7 @@ public static class Host
                 Console.WriteLine("unknown move: " + line);
                 return true;
         }
-        Settle(1);
+        Settle(1, input);
         return true;
     }
 
