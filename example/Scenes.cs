@@ -128,20 +128,12 @@ public static class Scenes
         var shop = Obj("ShopManager", canvas).AddComponent<ShopManager>();
         var free = shop.gameObject.AddComponent<FreeCash>();
         shop.gav = gav; free.gav = gav; free.shop = shop;
-        shop.CoinText = coins; shop.Bani = free.bani = Txt("Bani", shopPanel);
-        shop.Cash1 = Txt("Cash1", shopPanel); shop.Cash2 = Txt("Cash2", shopPanel); shop.Cash3 = Txt("Cash3", shopPanel);
-        shop.Cash4 = Txt("Cash4", shopPanel); shop.CashDouble = Txt("CashDouble", shopPanel); shop.RemoveAds = Txt("RemoveAdsPrice", shopPanel);
-        shop.RemoveAdsPanel = Obj("RemoveAdsPanel", shopPanel);
-        shop.CashDoublerPanel = Obj("CashDoublerPanel", shopPanel);
-        for (int p = 1; p <= 4; p++) { string id = "CoinPack" + p; Btn(id, shopPanel, () => shop.PurchaseCoinPack1(id)); }
-        Btn("RemoveAds", shop.RemoveAdsPanel, () => shop.PurchaseCoinPack1("RemoveAds"));
-        Btn("CoinDoubler", shop.CashDoublerPanel, () => shop.PurchaseCoinPack1("CoinDoubler"));
-        Btn("Restore", shopPanel, shop.Restore);
+        shop.CoinText = coins;
+        ShopPanel(shop, canvas, shopPanel);
+        free.bani = shop.Bani;
         Btn("WatchAd", shopPanel, free.ShowVideoAd);
         Btn("Facebook", shopPanel, () => free.OpenSNS("fb"));
         Btn("Twitter", shopPanel, () => free.OpenSNS("twitter"));
-        Btn("CloseShop", shopPanel, () => shopPanel.SetActive(false));
-        Btn("OpenShop", canvas, () => shopPanel.SetActive(true));
 
         // One set of colour and rim buttons, with their purchase panels, for every car.
         var buttons = new Button[culori.Length];
@@ -216,6 +208,22 @@ public static class Scenes
         sfx.sunete = new[] { Src(sfx.gameObject, "garage music", 120), Src(sfx.gameObject, "click", 0.3f) };
     }
 
+    /// <summary>The coin shop's prices and buttons, the same in the garage's ShopManager and the map choice's GameModeShopManager.</summary>
+    static void ShopPanel(dynamic shop, GameObject canvas, GameObject panel)
+    {
+        shop.Bani = Txt("Bani", panel);
+        shop.Cash1 = Txt("Cash1", panel); shop.Cash2 = Txt("Cash2", panel); shop.Cash3 = Txt("Cash3", panel);
+        shop.Cash4 = Txt("Cash4", panel); shop.CashDouble = Txt("CashDouble", panel); shop.RemoveAds = Txt("RemoveAdsPrice", panel);
+        shop.RemoveAdsPanel = Obj("RemoveAdsPanel", panel);
+        shop.CashDoublerPanel = Obj("CashDoublerPanel", panel);
+        foreach (var id in new[] { "CoinPack1", "CoinPack2", "CoinPack3", "CoinPack4" }) Btn(id, panel, () => shop.PurchaseCoinPack1(id));
+        Btn("RemoveAds", (GameObject)shop.RemoveAdsPanel, () => shop.PurchaseCoinPack1("RemoveAds"));
+        Btn("CoinDoubler", (GameObject)shop.CashDoublerPanel, () => shop.PurchaseCoinPack1("CoinDoubler"));
+        Btn("Restore", panel, () => shop.Restore());
+        Btn("CloseShop", panel, () => panel.SetActive(false));
+        Btn("OpenShop", canvas, () => panel.SetActive(true));
+    }
+
     static UpgradeGaraj Upgrade(string name, GameObject parent, GarajManager garaj, string stat)
     {
         var u = Obj(name, parent).AddComponent<UpgradeGaraj>();
@@ -243,17 +251,7 @@ public static class Scenes
         var shop = Obj("GameModeShopManager").AddComponent<GameModeShopManager>();
         shop.gav = gav;
         shop.CoinText = Txt("Coins", canvas);
-        shop.Bani = Txt("Bani", shopPanel);
-        shop.Cash1 = Txt("Cash1", shopPanel); shop.Cash2 = Txt("Cash2", shopPanel); shop.Cash3 = Txt("Cash3", shopPanel);
-        shop.Cash4 = Txt("Cash4", shopPanel); shop.CashDouble = Txt("CashDouble", shopPanel); shop.RemoveAds = Txt("RemoveAdsPrice", shopPanel);
-        shop.RemoveAdsPanel = Obj("RemoveAdsPanel", shopPanel);
-        shop.CashDoublerPanel = Obj("CashDoublerPanel", shopPanel);
-        for (int p = 1; p <= 4; p++) { string id = "CoinPack" + p; Btn(id, shopPanel, () => shop.PurchaseCoinPack1(id)); }
-        Btn("RemoveAds", shop.RemoveAdsPanel, () => shop.PurchaseCoinPack1("RemoveAds"));
-        Btn("CoinDoubler", shop.CashDoublerPanel, () => shop.PurchaseCoinPack1("CoinDoubler"));
-        Btn("Restore", shopPanel, shop.Restore);
-        Btn("CloseShop", shopPanel, () => shopPanel.SetActive(false));
-        Btn("OpenShop", canvas, () => shopPanel.SetActive(true));
+        ShopPanel(shop, canvas, shopPanel);
         shop.RainButton = rain; shop.SnowButton = snow; shop.CityButton = city;
         shop.RainLock = Lock("Rain", rain, shop, shopPanel, gav);
         shop.SnowLock = Lock("Snow", snow, shop, shopPanel, gav);
