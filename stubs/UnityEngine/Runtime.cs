@@ -80,7 +80,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
         public static void Save()
         {
@@ -247,7 +246,6 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode;
         float playedAt = float.NaN;
         public void Play() { playedAt = Time.time; }
-        public void Stop() { playedAt = float.NaN; }
         /// <summary>True from Play until the clip's length has passed, or for good while it loops.</summary>
         public bool isPlaying
         {
