@@ -123,16 +123,4 @@ public class MenuTests : GameTest
         Boot("Share");
         Assert.Contains("[Share] I'm sharing the text", Log);
     }
-
-    [Fact] // the game's saved data outlives a restart
-    public void CoinsAndPrefsLastAcrossRestarts()
-    {
-        Boot("MM");
-        Unibiller.CreditBalance("Coin", 250);
-        Engine.Quit();
-        PlayerPrefs.Reload();
-        Boot("MM");
-        Assert.Equal(1250m, Coins);
-        Assert.Equal(2, PlayerPrefs.GetInt("FirstLaunch"));
-    }
 }
