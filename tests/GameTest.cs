@@ -55,7 +55,6 @@ public abstract class GameTest : IDisposable
     protected static void FirstLaunchTo(string scene)
     {
         Boot("MM");
-        if (scene == "MM") return;
         Do("click Play");
         if (scene == "garaj2") return;
         Do("click Play");
