@@ -447,8 +447,10 @@ public static class Scenes
         walls.destroyer = At("RailEnd", rails, 0, 0, 0.6f).transform;
 
         // Traffic: lane cars that change lanes, and spawners whose cars go straight.
-        var lanes = new GameObject[3];
-        for (int i = 0; i < 3; i++) lanes[i] = At("Lane" + i, playerGo, -3.5f + 3.75f * i, 0, 250);
+        // Lane cars keep to x -2..3.5 and spawned cars to lanes outside it: a FrontSensor takes any
+        // car tagged AI ahead of it for a CarAIScript car or the player.
+        var lanes = new GameObject[2];
+        for (int i = 0; i < 2; i++) lanes[i] = At("Lane" + i, playerGo, -1 + 3.5f * i, 0, 250);
         for (int k = 0; k < 3; k++)
         {
             var laneCar = Obj("LaneCar" + k, decorGo);
@@ -465,7 +467,7 @@ public static class Scenes
         var spawners = new AI2[2];
         for (int i = 0; i < 2; i++)
         {
-            var s = At("AI2_" + i, playerGo, i == 0 ? -7 : 2, 0, 300);
+            var s = At("AI2_" + i, playerGo, i == 0 ? -7 : 4.5f, 0, 300);
             if (i == 0) s.transform.rotation = Quaternion.Euler(0, 180, 0);
             spawners[i] = s.AddComponent<AI2>();
             spawners[i].masini = new[] { TrafficCar(prefabs, "TrafficCar" + i, 1) };
