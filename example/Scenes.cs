@@ -434,7 +434,7 @@ public static class Scenes
         Box(restarter, 60, 20, 2, true);
         var destroyTraffic = At("DestroyTraffic", playerGo, 0, 0, -100);
         Box(destroyTraffic, 60, 20, 2, true);
-        destroyTraffic.AddComponent<DestroyTraffic>();
+        destroyTraffic.AddComponent<DestroyTraffic>().deco = decor;
 
         // Railings that run beside the car and wrap.
         var rails = Obj("Railings", playerGo);

@@ -455,7 +455,7 @@ public class PlayerControl2 : MonoBehaviour {
 				transform.Translate (-Vector3.right * steerSpeed * SteerAccel);
 
 				if (SteerAccel <= 0.3f) {
-					SteerAccel += 0.03f;
+					SteerAccel += steerAccelV;
 				}
 
 				if (transform.localPosition.x <= -9f) {
@@ -495,7 +495,7 @@ public class PlayerControl2 : MonoBehaviour {
 				if(!emitter.isPlaying)
 					emitter.Play();
 				StartCoroutine(kamera.giggle());
-				transform.localPosition = new Vector3 (-9.0f, transform.localPosition.y, transform.localPosition.z);
+				transform.localPosition = new Vector3 (-8.7f, transform.localPosition.y, transform.localPosition.z);
 				MoveDreapta = false;
 				Accel = false;
 			}

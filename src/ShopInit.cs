@@ -73,6 +73,17 @@ public class ShopInit: MonoBehaviour {
 		}
 	}
 
+	// The bindings are static: drop them with this object, so a shop left behind hears no more events.
+	void OnDestroy()
+	{
+		Unibiller.onBillerReady -= onBillerReady;
+		Unibiller.onTransactionsRestored -= onTransactionsRestored;
+		Unibiller.onPurchaseCancelled -= onCancelled;
+		Unibiller.onPurchaseFailed -= onFailed;
+		Unibiller.onPurchaseCompleteEvent -= onPurchased;
+		Unibiller.onPurchaseDeferred -= onDeferred;
+	}
+
 	public void PurchaseRemoveAds()
 	{
 		Unibiller.initiatePurchase("RemoveAds", string.Empty);

@@ -153,4 +153,15 @@ public class ShopManager : MonoBehaviour
 	{
 		gav.StopSession();
 	}
+
+	// The bindings are static: drop them with this object, so a shop left behind hears no more events.
+	void OnDestroy()
+	{
+		Unibiller.onBillerReady -= onBillerReady;
+		Unibiller.onTransactionsRestored -= onTransactionsRestored;
+		Unibiller.onPurchaseCancelled -= onCancelled;
+		Unibiller.onPurchaseFailed -= onFailed;
+		Unibiller.onPurchaseCompleteEvent -= onPurchased;
+		Unibiller.onPurchaseDeferred -= onDeferred;
+	}
 }

@@ -71,8 +71,9 @@ public class MenuTests : GameTest
     public void UnpaidRemoveAdsPurchaseFailsAndKeepsTheButton()
     {
         Boot("MM");
-        Do("click RemoveAds");
-        Assert.Contains("Purchase failed: RemoveAds", Log);
+        Do("click Play", "click Play", "key Escape", "click Back", "click RemoveAds"); // the shops left behind hear nothing
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Log, "Purchase failed: RemoveAds"));
+        Assert.DoesNotContain("| Failed", Log);
         Assert.Equal(0, Unibiller.GetPurchaseCount("RemoveAds"));
         Assert.True(Obj("RemoveAds").activeSelf);
     }

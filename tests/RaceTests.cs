@@ -109,6 +109,13 @@ public class RaceTests : GameTest
         Do("tilt -0.2");
         Assert.True(Player.rotateParent2.MoveStanga);
         Assert.True(Player.lean1.LeanStanga);
+
+        var camera = Obj("Main Camera").transform;
+        Vector3 home = camera.localPosition;
+        Do("tilt -1", "wait 100", "tilt 0", "wait 20"); // held level against the left rail
+        Assert.Equal("crash", Player.GetComponent<AudioSource>().clip.name);
+        Assert.True(PlayerAt.x > -9);
+        Assert.Equal(home, camera.localPosition);
     }
 
     [Fact] // job 16
@@ -197,7 +204,15 @@ public class RaceTests : GameTest
             Assert.True(ai.cantSwapLeft);
             Assert.True(car.transform.position.x >= x - 0.01f);
         }
+        var second = Obj("LaneCar2");
+        second.SetActive(true);
+        second.GetComponent<AI_Car_Script>().enabled = false;
+        second.transform.position = car.transform.position + new Vector3(-3.75f, 0, 2);
+        Frames(1);
         neighbour.SetActive(false);
+        Frames(2);
+        Assert.True(ai.cantSwapLeft); // the second car is still beside it
+        second.SetActive(false);
         Frames(2);
         Assert.False(ai.cantSwapLeft);
 
@@ -355,6 +370,9 @@ public class RaceTests : GameTest
         var decor = Get<DecorScript>();
         var music = Get<SFXManagerAP>().sunete[0];
         Assert.Equal(3, decor.AICars.Count);
+        Obj("LaneCar0").transform.position = Obj("DestroyTraffic").transform.position;
+        Frames(2);
+        Assert.Equal(2, decor.AICars.Count);
         Do("slide Volume 0.6");
         Assert.Equal(0.6f, PlayerPrefs.GetFloat("Sound"));
         Assert.Equal(0.2f, music.volume, 4);

@@ -59,8 +59,10 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (destroyed || activeSelfValue == value) return;
+            MonoBehaviour[] shown = GetComponentsInChildren<MonoBehaviour>();
             activeSelfValue = value;
             if (value && activeInHierarchy) Engine.AwakeTree(this);
+            if (!value) Engine.Deactivated(shown);
         }
 
         public bool CompareTag(string t) { return tag == t; }

@@ -156,8 +156,8 @@ namespace UnitySampleAssets.Vehicles.Car
             {
 
 				// rpm over the current gear's threshold plus 0.8. rpm 25 in gear 2 with threshold
-				// 30 gives about 1.63. A zero threshold divides by zero.
-				float pitch = carController.rpm /viteze[gear] + 0.8f;
+				// 30 gives about 1.63. Gear 5 uses the last threshold. A zero threshold divides by zero.
+				float pitch = carController.rpm /viteze[Mathf.Min(gear, viteze.Length - 1)] + 0.8f;
 				// Pitch and distances change only in Simple style. In FourChannel the sources keep
 				// their default pitch.
 				if (engineSoundStyle == EngineAudioOptions.Simple)
