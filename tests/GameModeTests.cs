@@ -3,7 +3,7 @@ using Xunit;
 
 public class GameModeTests : GameTest
 {
-    [Fact] // job 11
+    [Fact]
     public void ModeAndMapChoiceAreSavedAndStartTheRace()
     {
         FirstLaunchTo("GameMode");
@@ -33,7 +33,7 @@ public class GameModeTests : GameTest
         Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 1), Get<Light>("Lumina").color);
     }
 
-    [Fact] // job 12
+    [Fact]
     public void LockedMapIsBoughtWithEnoughCoins()
     {
         FirstLaunchTo("GameMode");

@@ -12,7 +12,7 @@ public class GarageTests : GameTest
         return Garaj.car[car].GetComponentsInChildren<Transform>().Where(t => t.name == "Roata").Select(t => t.gameObject).ToArray();
     }
 
-    [Fact] // job 5
+    [Fact]
     public void GarageOpensOnTheSavedCarInItsColourWithItsPurchases()
     {
         Boot("MM");
@@ -33,7 +33,7 @@ public class GarageTests : GameTest
         Assert.Equal(0.5f, Get<SFXManagerGaraj>().sunete[0].volume);
     }
 
-    [Fact] // job 6
+    [Fact]
     public void BrowsingShowsLockedAndOwnedCarsAndStopsAtTheEnds()
     {
         FirstLaunchTo("garaj2");
@@ -66,7 +66,7 @@ public class GarageTests : GameTest
         Assert.True(Garaj.car[10].gameObject.activeSelf);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void StatLabelsCopyTheirSliders()
     {
         FirstLaunchTo("garaj2");
@@ -76,7 +76,7 @@ public class GarageTests : GameTest
         Assert.Equal("8", TextOf("BreakingValue"));
     }
 
-    [Fact] // job 8
+    [Fact]
     public void PickedColourAndRimAreSavedAndRaced()
     {
         FirstLaunchTo("garaj2");
@@ -99,7 +99,7 @@ public class GarageTests : GameTest
         for (int i = 0; i < 4; i++) Assert.Equal("Rim3", Obj("RimPoint" + i).transform.GetChild(0).name);
     }
 
-    [Fact] // job 9
+    [Fact]
     public void RimIsBoughtOnlyWithMoreCoinsThanItsPrice()
     {
         FirstLaunchTo("garaj2");
@@ -135,7 +135,7 @@ public class GarageTests : GameTest
         Assert.False(Get<ColorPurchase>("Buyverde").Lacat.activeSelf);
     }
 
-    [Fact] // job 10
+    [Fact]
     public void GarageShopIsUnpaidButAdsAndPagesPay()
     {
         FirstLaunchTo("garaj2");

@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    [Fact] // job 1
+    [Fact]
     public void MainMenuSoundFollowsSliderAndToggle()
     {
         Boot("MM");
@@ -34,7 +34,7 @@ public class MenuTests : GameTest
         Assert.Equal(1f, PlayerPrefs.GetFloat("Sound"));
     }
 
-    [Fact] // job 2
+    [Fact]
     public void ShopStartsServicesGrantsCoinsOnceAndRestoresOnce()
     {
         Boot("MM");
@@ -78,7 +78,7 @@ public class MenuTests : GameTest
         Assert.True(Obj("RemoveAds").activeSelf);
     }
 
-    [Fact] // job 3
+    [Fact]
     public void FirstLaunchSetsDefaultsOnceOnly()
     {
         Boot("MM");
@@ -99,7 +99,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("Car5rosu"));
     }
 
-    [Fact] // job 4
+    [Fact]
     public void EveryMoveReachesItsSceneThroughLoading()
     {
         Boot("MM");
@@ -118,7 +118,7 @@ public class MenuTests : GameTest
         Assert.Equal("Level1", PlayerPrefs.GetString("level"));
     }
 
-    [Fact] // job 21
+    [Fact]
     public void ShareSceneSharesItsText()
     {
         Boot("Share");

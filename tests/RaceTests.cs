@@ -33,7 +33,7 @@ public class RaceTests : GameTest
         Frames(2);
     }
 
-    [Fact] // job 13
+    [Fact]
     public void RaceBuildsTheSavedCarWithItsTuningAndEngineSound()
     {
         StartRace(("car", 3), ("color3", "verde"), ("rim", 6), ("Car3SpeedNO", 1), ("Type", "Endless"));
@@ -50,7 +50,7 @@ public class RaceTests : GameTest
         Assert.True(car.GetComponent<CarAudio>().highAccel.isPlaying);
     }
 
-    [Fact] // job 14
+    [Fact]
     public void ButtonsAccelerateCoastBrakeAndSteer()
     {
         StartRace(("car", 3), ("Control", 1), ("Accel", 1));
@@ -91,7 +91,7 @@ public class RaceTests : GameTest
         Assert.Equal(5.4f, PlayerAt.x);
     }
 
-    [Fact] // job 15
+    [Fact]
     public void TiltSteersTurnsAndLeansOutsideTheDeadZone()
     {
         StartRace(("Control", 0), ("Accel", 0));
@@ -118,7 +118,7 @@ public class RaceTests : GameTest
         Assert.Equal(home, camera.localPosition);
     }
 
-    [Fact] // job 16
+    [Fact]
     public void RoadJoinsAheadAndPassedPiecesGo()
     {
         StartRace();
@@ -138,7 +138,7 @@ public class RaceTests : GameTest
         Assert.False(Obj("Ploaie").activeSelf);
     }
 
-    [Fact] // job 17
+    [Fact]
     public void SpawnersSendTrafficThatQuickensOverTime()
     {
         StartRace();
@@ -221,7 +221,7 @@ public class RaceTests : GameTest
         Assert.True(car.transform.position.z > PlayerAt.z + 200);
     }
 
-    [Fact] // job 18
+    [Fact]
     public void NearMissAtSpeedScoresWithPopupAndCombo()
     {
         StartRace(("Control", 0), ("Accel", 0));
@@ -266,7 +266,7 @@ public class RaceTests : GameTest
         Assert.True(Obj("OppositeLane").activeSelf);
     }
 
-    [Fact] // job 19
+    [Fact]
     public void CrashEndsTheRunAndResultsPayCoins()
     {
         StartRace(("Level", "Snow"), ("Type", "Endless"));
@@ -318,7 +318,7 @@ public class RaceTests : GameTest
         Assert.True(PlayerAt.z > z);
     }
 
-    [Fact] // job 20
+    [Fact]
     public void ResultsButtonsLeaveAndEveryThirdExitShowsAnAd()
     {
         FirstLaunchTo("Level1");
@@ -350,7 +350,7 @@ public class RaceTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("ShowAd"));
     }
 
-    [Fact] // job 21
+    [Fact]
     public void ShareSendsTheScoreAndWritesAScreenshot()
     {
         StartRace();
@@ -362,7 +362,7 @@ public class RaceTests : GameTest
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(shot).Take(4).ToArray());
     }
 
-    [Fact] // job 22
+    [Fact]
     public void RaceSoundControlsReachMusicTrafficAndEngine()
     {
         StartRace();
@@ -388,7 +388,7 @@ public class RaceTests : GameTest
         Assert.All(decor.AICars, a => Assert.Equal(0.18f, a.volume, 4));
     }
 
-    [Fact] // job 23
+    [Fact]
     public void ObstaclesAndPowerupsSpawnInTurnMoveAndGo()
     {
         StartRace();
