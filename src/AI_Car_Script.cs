@@ -96,7 +96,7 @@ public class AI_Car_Script : MonoBehaviour
 		car [carNumber].SetActive (true);
 		cantSwapLeft = false;
 		cantSwapRight = false;
-		transform.position=new Vector3(spawnPoint[spawnPointNumber].transform.position.x, spawnPoint[spawnPointNumber].transform.position.y, spawnPoint[spawnPointNumber].transform.position.z);
+		transform.position=spawnPoint[spawnPointNumber].transform.position;
 	}
 
 	void SwapLane ()

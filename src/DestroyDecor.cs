@@ -22,7 +22,7 @@ public class DestroyDecor : MonoBehaviour
             // Drop the car from AICars before destroying it so the audio loops never touch a
             // destroyed source.
             deco.RemoveCar(col.GetComponent<AudioSource>());
-            Destroy(col.transform.gameObject);
+            Destroy(col.gameObject);
         }
    }
 

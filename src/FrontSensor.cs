@@ -15,8 +15,7 @@ public class FrontSensor : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		CarAIScript temp = GetComponentInParent<CarAIScript>();
-		AIParent = temp.AIParent;
+		AIParent = GetComponentInParent<CarAIScript>().AIParent;
 		initialSpeed = masina.Speed;
 	}
 

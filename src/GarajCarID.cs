@@ -129,13 +129,13 @@ public class GarajCarID : MonoBehaviour
     /// </summary>
     public void CheckCarColorPref(int k)
     {
-        galben.interactable = CheckCarColor("Car" + k.ToString(), "galben") == 1 ? true : false;
-        albastru.interactable = CheckCarColor("Car" + k.ToString(), "albastru") == 1 ? true : false;
-        rosu.interactable = CheckCarColor("Car" + k.ToString(), "rosu") == 1 ? true : false;
-        verde.interactable = CheckCarColor("Car" + k.ToString(), "verde") == 1 ? true : false;
-        mov.interactable = CheckCarColor("Car" + k.ToString(), "mov") == 1 ? true : false;
-        negru.interactable = CheckCarColor("Car" + k.ToString(), "negru") == 1 ? true : false;
-        gri.interactable = CheckCarColor("Car" + k.ToString(), "gri") == 1 ? true : false;
+        galben.interactable = CheckCarColor("Car" + k.ToString(), "galben") == 1;
+        albastru.interactable = CheckCarColor("Car" + k.ToString(), "albastru") == 1;
+        rosu.interactable = CheckCarColor("Car" + k.ToString(), "rosu") == 1;
+        verde.interactable = CheckCarColor("Car" + k.ToString(), "verde") == 1;
+        mov.interactable = CheckCarColor("Car" + k.ToString(), "mov") == 1;
+        negru.interactable = CheckCarColor("Car" + k.ToString(), "negru") == 1;
+        gri.interactable = CheckCarColor("Car" + k.ToString(), "gri") == 1;
 
         // Only the last four colours have purchase panels; the first three have none to show or
         // hide.
@@ -176,16 +176,16 @@ public class GarajCarID : MonoBehaviour
     /// </summary>
     public void CheckCarRim(int k)
     {
-        rim1.interactable = CheckCarRim("Car" + k.ToString(), 1.ToString()) == 1 ? true : false;
-        rim2.interactable = CheckCarRim("Car" + k.ToString(), 2.ToString()) == 1 ? true : false;
-        rim3.interactable = CheckCarRim("Car" + k.ToString(), 3.ToString()) == 1 ? true : false;
-        rim4.interactable = CheckCarRim("Car" + k.ToString(), 4.ToString()) == 1 ? true : false;
-        rim5.interactable = CheckCarRim("Car" + k.ToString(), 5.ToString()) == 1 ? true : false;
-        rim6.interactable = CheckCarRim("Car" + k.ToString(), 6.ToString()) == 1 ? true : false;
-        rim7.interactable = CheckCarRim("Car" + k.ToString(), 7.ToString()) == 1 ? true : false;
-        rim8.interactable = CheckCarRim("Car" + k.ToString(), 8.ToString()) == 1 ? true : false;
-        rim9.interactable = CheckCarRim("Car" + k.ToString(), 9.ToString()) == 1 ? true : false;
-        rim10.interactable = CheckCarRim("Car" + k.ToString(), 10.ToString()) == 1 ? true : false;
+        rim1.interactable = CheckCarRim("Car" + k.ToString(), "1") == 1;
+        rim2.interactable = CheckCarRim("Car" + k.ToString(), "2") == 1;
+        rim3.interactable = CheckCarRim("Car" + k.ToString(), "3") == 1;
+        rim4.interactable = CheckCarRim("Car" + k.ToString(), "4") == 1;
+        rim5.interactable = CheckCarRim("Car" + k.ToString(), "5") == 1;
+        rim6.interactable = CheckCarRim("Car" + k.ToString(), "6") == 1;
+        rim7.interactable = CheckCarRim("Car" + k.ToString(), "7") == 1;
+        rim8.interactable = CheckCarRim("Car" + k.ToString(), "8") == 1;
+        rim9.interactable = CheckCarRim("Car" + k.ToString(), "9") == 1;
+        rim10.interactable = CheckCarRim("Car" + k.ToString(), "10") == 1;
 
         // Only rims 5 to 10 have purchase panels; a locked rim shows its panel and an owned one
         // hides it.

@@ -57,7 +57,7 @@ public class GarajManager : MonoBehaviour
         gav.LogEvent("Car", "Select", pozitieMasina.ToString(), 1);
 
         car[pozitieMasina].gameObject.SetActive(true);
-        car[pozitieMasina].GetComponent<GarajCarID>().enabled = true;
+        car[pozitieMasina].enabled = true;
         // Starts at 1, so index 0 keeps its default value of 0 in every stats array.
         for (int i = 1; i < NoCar; i++)
         {
@@ -198,11 +198,11 @@ public class GarajManager : MonoBehaviour
         car[masinaTemp].caroserie.GetComponent<MeshRenderer>().enabled = false;
         car[masinaTemp].gameObject.SetActive(false);
 
-        car[masinaTemp].GetComponent<GarajCarID>().enabled = false;
+        car[masinaTemp].enabled = false;
         masinaTemp++;
 
         car[masinaTemp].gameObject.SetActive(true);
-        car[masinaTemp].GetComponent<GarajCarID>().enabled = true;
+        car[masinaTemp].enabled = true;
         car[masinaTemp].caroserie.GetComponent<MeshRenderer>().enabled = true;
 
         // The shared "color" key follows the car now on screen and is saved at once.
@@ -241,10 +241,10 @@ public class GarajManager : MonoBehaviour
         car[masinaTemp].caroserie.GetComponent<MeshRenderer>().enabled = false;
         car[masinaTemp].gameObject.SetActive(false);
 
-        car[masinaTemp].GetComponent<GarajCarID>().enabled = false;
+        car[masinaTemp].enabled = false;
         masinaTemp--;
 
-        car[masinaTemp].GetComponent<GarajCarID>().enabled = true;
+        car[masinaTemp].enabled = true;
         car[masinaTemp].gameObject.SetActive(true);
         car[masinaTemp].caroserie.GetComponent<MeshRenderer>().enabled = true;
 

@@ -48,12 +48,11 @@ public class GetCarAP : MonoBehaviour
         {
             CarColor = "galben";
         }
-        GameObject prefabCar = Instantiate(Cars[CarNO], new Vector3(0f, 0f, 0f), new Quaternion()) as GameObject;
+        GameObject prefabCar = Instantiate(Cars[CarNO], Vector3.zero, new Quaternion()) as GameObject;
         prefabCar.transform.parent = transform;
 
-        UnitySampleAssets.Vehicles.Car.CarAudio temp = prefabCar.GetComponent<UnitySampleAssets.Vehicles.Car.CarAudio>();
-        temp.carController = ParentScript2;
-        prefabCar.transform.localPosition = (new Vector3(0f, 0f, 0f));
+        prefabCar.GetComponent<UnitySampleAssets.Vehicles.Car.CarAudio>().carController = ParentScript2;
+        prefabCar.transform.localPosition = Vector3.zero;
         CUBE.transform.localScale = new Vector3(1.20f, 1.20f, 1.20f);
         Renderer[] rends = GetComponentsInChildren<Renderer>();
         AudioSource[] sound = GetComponentsInChildren<AudioSource>();
@@ -105,7 +104,6 @@ public class GetCarAP : MonoBehaviour
         setWheels.WheelPos = new Vector3[4];
         setWheels.WheelRot = new Quaternion[4];
 
-        WheelRot = new Quaternion[4];
         // Each child named with "Wheel" fills the next slot. More than four such children
         // overflows the 4-slot arrays, and SetWheels.ChildWheelPos must have at least four
         // entries.
@@ -119,8 +117,8 @@ public class GetCarAP : MonoBehaviour
             {
                 WheelPos[WheelPosCount] = child[i].localPosition;
                 WheelRot[WheelPosCount] = child[i].rotation;
-                setWheels.WheelPos[WheelPosCount] = child[i].transform.localPosition;
-                setWheels.WheelRot[WheelPosCount] = child[i].transform.rotation;
+                setWheels.WheelPos[WheelPosCount] = child[i].localPosition;
+                setWheels.WheelRot[WheelPosCount] = child[i].rotation;
                 setWheels.ChildWheelPos[WheelPosCount].transform.localPosition = setWheels.WheelPos[WheelPosCount];
                 setWheels.ChildWheelPos[WheelPosCount].transform.rotation = setWheels.WheelRot[WheelPosCount];
                 WheelPosCount++;
@@ -128,6 +126,6 @@ public class GetCarAP : MonoBehaviour
         }
 
         // Removes only this component so the setup runs once; the car object stays.
-        Destroy(GetComponent<GetCarAP>());
+        Destroy(this);
     }
 }

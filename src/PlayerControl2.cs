@@ -558,13 +558,13 @@ public class PlayerControl2 : MonoBehaviour {
 			// The forward step per fixed update is the torque curve value at rpm divided by 20, so
 			// a curve value of 10 moves 0.5 units.
 			transform.Translate(Vector3.forward * Evaluate/20 );
-			faruri.GetComponent<Renderer>().material.color = new Color (1.0f, 0.0f, 0.0f, 1.0f);
+			faruri.GetComponent<Renderer>().material.color = Color.red;
 			// Braking skips acceleration and the steering reset for this step.
 			return;
 		}
 		else if(Break == false)
 		{
-			faruri.GetComponent<Renderer>().material.color = new Color (1.0f, 1.0f, 1.0f, 1.0f);
+			faruri.GetComponent<Renderer>().material.color = Color.white;
 		}
 
 
@@ -644,7 +644,6 @@ public class PlayerControl2 : MonoBehaviour {
 		}
 
 		yield return null;
-		AudioSource audio1= GetComponent<AudioSource> ();
 		
 		GameOverScreen.SetActive (true);
 	}

@@ -23,6 +23,6 @@ public class SetWheels : MonoBehaviour {
 			child.transform.parent = ChildWheelPos[i];
 		}
 		// Removes itself once the wheels are spawned.
-		Destroy (GetComponent<SetWheels> ());
+		Destroy (this);
 	}
 }

@@ -37,9 +37,9 @@ public class WallControl : MonoBehaviour
 			{
 				// Moves at most deltaTime/constanta per frame, so the default 2 gives 0.5 units
 				// per second. Past the destroyer's z it wraps back to -0.6.
-				gard [i].transform.localPosition = Vector3.MoveTowards (gard [i].transform.localPosition, new Vector3 (gard [i].transform.localPosition.x, gard [i].transform.localPosition.y, gard [i].transform.localPosition.z + 0.6f), Time.deltaTime / constanta);
-				if (gard [i].transform.localPosition.z >= destroyer.localPosition.z) {
-					gard [i].transform.localPosition = new Vector3 (gard [i].transform.localPosition.x, gard [i].transform.localPosition.y, -0.6f);
+				gard [i].localPosition = Vector3.MoveTowards (gard [i].localPosition, new Vector3 (gard [i].localPosition.x, gard [i].localPosition.y, gard [i].localPosition.z + 0.6f), Time.deltaTime / constanta);
+				if (gard [i].localPosition.z >= destroyer.localPosition.z) {
+					gard [i].localPosition = new Vector3 (gard [i].localPosition.x, gard [i].localPosition.y, -0.6f);
 				}
 			}
 

@@ -45,9 +45,6 @@ namespace UnitySampleAssets.Vehicles.Car
         // Use this for initialization
         private void Start()
         {
-			// The new array is replaced at once, so viteze is the controller's own thresholds
-			// array.
-			viteze = new float[5];
 			viteze = carController.viteze;
 			TurboSource = gameObject.AddComponent<AudioSource>();
 			TurboSource.clip = Turbo;
