@@ -269,7 +269,7 @@ public static class Scenes
     }
 
     // ---- Level1
-    static AudioSource Engine1(GameObject go) { var a = Src(go, "engine", 2); a.loop = true; a.Play(); return a; }
+    static AudioSource EngineSound(GameObject go) { var a = Src(go, "engine", 2); a.loop = true; a.Play(); return a; }
 
     static GameObject RoadPiece(string map, GameObject prefabs)
     {
@@ -457,7 +457,7 @@ public static class Scenes
             laneCar.tag = "AI";
             Box(laneCar, 2, 1.5f, 4, true);
             laneCar.AddComponent<Rigidbody>();
-            Engine1(laneCar);
+            EngineSound(laneCar);
             var ai = laneCar.AddComponent<AI_Car_Script>();
             ai.spawnPoint = lanes;
             ai.minSpeed = 40; ai.maxSpeed = 70; ai.steerSpeed = 0.1f;

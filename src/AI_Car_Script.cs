@@ -27,7 +27,7 @@ public class AI_Car_Script : MonoBehaviour
 	Rigidbody rigid;
 	GameObject AIParent;
 	DecorScript deco1;
-	float temp2;
+	float timpSemnalizare;
 
 
 	// Use this for initialization
@@ -44,16 +44,16 @@ public class AI_Car_Script : MonoBehaviour
 	// Update is called once per frame
 	void FixedUpdate () 
 	{
-		temp2 += Time.deltaTime;
+		timpSemnalizare += Time.deltaTime;
 		cantSwapLeft = !car [carNumber].GetComponentInChildren<LeftSensor> ().liber;
 		cantSwapRight = !car [carNumber].GetComponentInChildren<RightSensor> ().liber;
 
 		// Indicators go off every 3 s, whenever they were switched on.
-		if (temp2 >= 3) 
+		if (timpSemnalizare >= 3) 
 		{
 			car [carNumber].GetComponentInChildren<LeftSensor> ().Semnalizare (false);
 			car [carNumber].GetComponentInChildren<RightSensor> ().Semnalizare (false);
-			temp2 = 0;
+			timpSemnalizare = 0;
 		}
 
 		// Only z velocity is forced. x moves toward the target lane by at most steerSpeed per

@@ -109,24 +109,24 @@ public class DecorScript : MonoBehaviour
       switch(Level)
 		{
 		 case "Hills":
-			 StartCoroutine(SpawnTerrain1());
+			 StartCoroutine(SpawnHills());
 	     break;
 	     case "Desert":
-			 StartCoroutine(SpawnTerrain2());
+			 StartCoroutine(SpawnDesert());
 			 break;
 		  case "Snow":
-			 StartCoroutine(SpawnTerrain3());
+			 StartCoroutine(SpawnSnow());
 			 break;
 		  case "Rain":
-			 StartCoroutine(SpawnTerrain5());
+			 StartCoroutine(SpawnRain());
 			 break;
 		  case "City":
-			 StartCoroutine(SpawnTerrain4());
+			 StartCoroutine(SpawnCity());
 			 break;
 		}
   }
 
-     public IEnumerator SpawnTerrain1()
+     public IEnumerator SpawnHills()
    {
       // Range with int bounds excludes the upper bound, so the index is always valid for a
       // non-empty array.
@@ -140,7 +140,7 @@ public class DecorScript : MonoBehaviour
       DecorCounter = DecorCounter + 200;
    }
 
-   public IEnumerator SpawnTerrain5()
+   public IEnumerator SpawnRain()
    {
       int temp = Random.Range(0,childRain.Length);
       yield return new WaitForSeconds(0f);
@@ -151,7 +151,7 @@ public class DecorScript : MonoBehaviour
       DecorCounter = DecorCounter + 200;
    }
 
-    public IEnumerator SpawnTerrain2()
+    public IEnumerator SpawnDesert()
    {
       int temp = Random.Range(0,childDesert.Length);
       yield return new WaitForSeconds(0f);
@@ -163,7 +163,7 @@ public class DecorScript : MonoBehaviour
    }
 
 
-   public IEnumerator SpawnTerrain3()
+   public IEnumerator SpawnSnow()
    {
       int temp = Random.Range(0,childSnow.Length);
       yield return new WaitForSeconds(0f);
@@ -174,7 +174,7 @@ public class DecorScript : MonoBehaviour
       DecorCounter = DecorCounter + 200;
    }
 
-   public IEnumerator SpawnTerrain4()
+   public IEnumerator SpawnCity()
    {
       int temp = Random.Range(0,childCity.Length);
       yield return new WaitForSeconds(0f);

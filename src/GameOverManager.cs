@@ -86,7 +86,7 @@ public class GameOverManager : MonoBehaviour {
 		Cash.text = Unibiller.GetCurrencyBalance ("Coin").ToString ("F0");
 
 			distance.text = player.distance.ToString("F2");
-			float distancePrizeFloat = 0;
+			float prizeTotal = 0;
 			float distancePrizeInt = Mathf.Ceil (player.distance * 12);
 			// This board gets distance*120, ten times the coin factor. Convert.ToInt64 rounds to
 			// the nearest value.
@@ -95,33 +95,33 @@ public class GameOverManager : MonoBehaviour {
 				{
 					GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress("ACHIEVEMENT_ID_DISTANCE", 100.0f, (bool success) => {});
 				}
-			distancePrizeFloat += distancePrizeInt;
+			prizeTotal += distancePrizeInt;
 			distancePrize.text = distancePrizeInt.ToString("F0");
 					
 			speedAbove100.text = player.speedAbove100.ToString("F2") + "s";
 			float bonusspeed = player.speedAbove100 * 5;
 			speedAbove100Prize.text = bonusspeed.ToString("F0");
-			distancePrizeFloat += bonusspeed;
+			prizeTotal += bonusspeed;
 
 			nearMiss.text = player.nearMiss.ToString("F0");
 			float bonusnear = player.nearMiss * 10;
 			nearMissPrize.text = bonusnear.ToString("F0");
-			distancePrizeFloat += bonusnear;
+			prizeTotal += bonusnear;
 		// This checks the sum before the City, doubler and map bonus are applied.
-		if (distancePrizeFloat >= 100) {
+		if (prizeTotal >= 100) {
 			GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress("ACHIEVEMENT_ID_PRIZE", 100.0f, (bool success) => {});
 		}
 		if (modeName == "City")  {
-		distancePrizeFloat += distancePrizeFloat;
+		prizeTotal += prizeTotal;
 		}
 
 		if (Unibiller.GetPurchaseCount ("CoinDoubler") == 1) 
 		{
-			distancePrizeFloat += distancePrizeFloat;
+			prizeTotal += prizeTotal;
 			}
-		distancePrizeFloat += distancePrizeFloat * bonus / 100;
-		totalPrize.text = distancePrizeFloat.ToString("F0");
-			Unibiller.CreditBalance ("Coin", (decimal)distancePrizeFloat);
+		prizeTotal += prizeTotal * bonus / 100;
+		totalPrize.text = prizeTotal.ToString("F0");
+			Unibiller.CreditBalance ("Coin", (decimal)prizeTotal);
 			Cash.text = Unibiller.GetCurrencyBalance ("Coin").ToString();
 			Destroy (decor);
 			Destroy (lumina);

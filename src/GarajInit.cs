@@ -11,15 +11,14 @@ public class GarajInit : MonoBehaviour
     public GameObject LoadingText;
     public GameObject platforma;
     public GameObject _Canvas;
-    private bool temp;
 
     void Start()
     {
         platforma.SetActive(true);
-        StartCoroutine(delay1());
+        StartCoroutine(delay());
     }
 
-    IEnumerator delay1()
+    IEnumerator delay()
     {
         yield return new WaitForSeconds(0f);
         LoadingText.SetActive(false);

@@ -9,24 +9,24 @@ public class SFXManager : MonoBehaviour {
 	public AudioSource[] sunete;
 	public Slider sl;
 	public MMsoundManager mgr;
-	float temp;
+	float volum;
 
 
 	void Start() {
 		// On first run, full volume is saved under "Sound", so scenes that read it without a
 		// default also get 1.
 		if (PlayerPrefs.HasKey ("Sound")) {
-			temp = PlayerPrefs.GetFloat ("Sound");
+			volum = PlayerPrefs.GetFloat ("Sound");
 		}
 		else {
 			PlayerPrefs.SetFloat ("Sound", 1f);
-			temp = 1f;
+			volum = 1f;
 		}
 
-		sl.value = temp;
+		sl.value = volum;
 
 		for (int i = 0; i <= sunete.Length - 1; i++) {
-			sunete [i].volume = temp;
+			sunete [i].volume = volum;
 		}
 	}
 
@@ -50,11 +50,11 @@ public class SFXManager : MonoBehaviour {
 	}
 
 	public void SoundChange() {
-		float temp = sl.value;
+		float volum = sl.value;
 
-		PlayerPrefs.SetFloat ("Sound", temp);
+		PlayerPrefs.SetFloat ("Sound", volum);
 		for (int i = 0; i <= sunete.Length - 1; i++) {
-			sunete [i].volume = temp;
+			sunete [i].volume = volum;
 		}
 
 		mgr.PlaySoundOverlapCheck (0);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ScoreManager : MonoBehaviour {
 	public PlayerControl2 player;
-	float temp;
+	float viteza;
 	float timpuri;
 	public float Scor;
 	public GameObject sageata;
@@ -22,16 +22,16 @@ public class ScoreManager : MonoBehaviour {
 			timpuri = 0;
 			// Scores only above 60 and doubles from 100. rpm 20 gives 88 and adds 28; rpm 25 gives
 			// 108 and adds 96.
-			temp = player.rpm * 4 + 8;
-			if (temp > 60 && temp < 100) 
+			viteza = player.rpm * 4 + 8;
+			if (viteza > 60 && viteza < 100) 
 			{
-				Scor = Scor + temp - 60;
+				Scor = Scor + viteza - 60;
 				ScoreBoard.color = Color.white;	
 				sageata.SetActive (false);
 			} 
-			else if (temp >= 100) 
+			else if (viteza >= 100) 
 			{
-				Scor = Scor + (temp - 60) * 2;
+				Scor = Scor + (viteza - 60) * 2;
 				ScoreBoard.color = Color.green;	
 				sageata.SetActive (false);
 			}

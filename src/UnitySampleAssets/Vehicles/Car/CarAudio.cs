@@ -102,9 +102,9 @@ namespace UnitySampleAssets.Vehicles.Car
 		/// </summary>
 		private void ChangeGear ()
 		{
-			int temp;
+			int previousGear;
 
-			temp = gear;
+			previousGear = gear;
 			rpm = carController.rpm;
 			if (rpm <viteze[0]) 
 			{
@@ -132,7 +132,7 @@ namespace UnitySampleAssets.Vehicles.Car
 			}
 
 			// Only a rise in gear plays Turbo. Downshifts are silent.
-			if (temp < gear) 
+			if (previousGear < gear) 
 			{
 				TurboSource.Play ();
 			}
