@@ -119,8 +119,8 @@ public class GetCarAP : MonoBehaviour
                 WheelRot[WheelPosCount] = child[i].rotation;
                 setWheels.WheelPos[WheelPosCount] = child[i].localPosition;
                 setWheels.WheelRot[WheelPosCount] = child[i].rotation;
-                setWheels.ChildWheelPos[WheelPosCount].transform.localPosition = setWheels.WheelPos[WheelPosCount];
-                setWheels.ChildWheelPos[WheelPosCount].transform.rotation = setWheels.WheelRot[WheelPosCount];
+                setWheels.ChildWheelPos[WheelPosCount].localPosition = setWheels.WheelPos[WheelPosCount];
+                setWheels.ChildWheelPos[WheelPosCount].rotation = setWheels.WheelRot[WheelPosCount];
                 WheelPosCount++;
             }
         }
